@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FloorSlot : MonoBehaviour {
+
+	[HideInInspector] public GameObject whoIsHere;
+}
