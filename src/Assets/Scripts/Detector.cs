@@ -32,7 +32,7 @@ public class Detector : MonoBehaviour {
 			this.detectorManager.currentSlotObject = other.gameObject;
 			if (other.tag == "Floor" || other.tag == "Checkpoint") {
 				if (this.theMinion.GetComponent<Movements> ().pawnType == Movements.e_pawn_type.MINION)
-					other.transform.gameObject.GetComponent<FloorSlot> ().whoIsHere = this.theMinion;
+					other.transform.gameObject.GetComponent<FloorSlot> ().whoIsHere = isEnter ? this.theMinion : null;
 			}
 			break;
 		case e_pos.UP:
