@@ -14,7 +14,6 @@ namespace UnityEngine {
 		internal static float time;
 		private static List<Component> started = new List<Component> ();
 		private static List<(BoxCollider, BoxCollider)> touching = new List<(BoxCollider, BoxCollider)> ();
-		private static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo> ();
 
 		public static void Frame () {
 			time += Time.deltaTime;
@@ -88,9 +87,7 @@ namespace UnityEngine {
 
 		// Calls a script's method by name, private or public, unless its object is gone.
 		static void Send (Component c, string method, params object[] args) {
-			MethodInfo m;
-			if (!methods.TryGetValue ((c.GetType (), method), out m))
-				m = methods [(c.GetType (), method)] = c.GetType ().GetMethod (method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			MethodInfo m = c.GetType ().GetMethod (method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			if (c && m != null)
 				m.Invoke (c, BindingFlags.DoNotWrapExceptions, null, args, null);
 		}
