@@ -88,16 +88,26 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void PowerUpsGiveAMinionOrSpeed () {
+	public void PowerUpsGiveSpeedOrAMinion () {
 		Load ("Main");
 		PowerUpSpawner spawner = Find<PowerUpSpawner> ("Referee");
+		spawner.prefabPowerUp.GetComponent<PowerUp> ().timeBonusSpeed = 0.5f;
 		spawner.spawnPowerEverySeconds = 0;
 		Play ("1");
 		spawner.spawnPowerEverySeconds = 1000;
 		Transform powerUp = GameObject.Find ("PowerUp").transform;
 		Assert.Contains (GameObject.FindGameObjectsWithTag ("Floor"), f => f.transform.position.x == powerUp.position.x && f.transform.position.y == powerUp.position.y);
+		powerUp.position = new Vector3 (8, 4, -1);
+		Play ("2");
+		Movements monster = Find<Movements> ("Monster");
+		Assert.Equal (4f, monster.speed);
+		Play ("30");
+		Assert.Equal (1f, monster.speed);
 
-		powerUp.position = new Vector3 (4, 5, -1);
+		spawner.spawnPowerEverySeconds = 0;
+		Play ("1");
+		spawner.spawnPowerEverySeconds = 1000;
+		GameObject.Find ("PowerUp").transform.position = new Vector3 (4, 5, -1);
 		Play ("1 Joy1X=1");
 		Play ("200");
 		GameObject newMinion = Minion (3);
@@ -106,17 +116,6 @@ public class GameTests {
 		Play ("1 J2-RB");
 		Play ("300");
 		Assert.True (Vector3.Distance (GameObject.Find ("CursorFocus").transform.position, newMinion.transform.position) < 0.1f);
-
-		spawner.prefabPowerUp.GetComponent<PowerUp> ().timeBonusSpeed = 0.5f;
-		spawner.spawnPowerEverySeconds = 0;
-		Play ("1");
-		spawner.spawnPowerEverySeconds = 1000;
-		GameObject.Find ("PowerUp").transform.position = new Vector3 (8, 4, -1);
-		Play ("2");
-		Movements monster = Find<Movements> ("Monster");
-		Assert.Equal (4f, monster.speed);
-		Play ("30");
-		Assert.Equal (1f, monster.speed);
 	}
 
 	[Fact]
