@@ -43,39 +43,39 @@ public class MapMaker : MonoBehaviour {
 			coor.y = this.originY + this.dimY;
 			switch (ch) {
 			case 'w':
-				tmp = Instantiate (this.prefabWall, coor, Quaternion.identity) as GameObject;
+				tmp = Instantiate (this.prefabWall, coor, Quaternion.identity);
 				tmp.transform.name = "Wall " + this.dimX.ToString () + " " + this.dimY.ToString ();
 				break;
 			case 'f':
-				tmp = Instantiate (this.prefabFloor, coor, Quaternion.identity) as GameObject;
+				tmp = Instantiate (this.prefabFloor, coor, Quaternion.identity);
 				tmp.transform.name = "Floor " + this.dimX.ToString () + " " + this.dimY.ToString ();
 				break;
 			case 'd':
-				tmp = Instantiate (this.prefabIntersection, coor, Quaternion.identity) as GameObject;
+				tmp = Instantiate (this.prefabIntersection, coor, Quaternion.identity);
 				tmp.transform.name = "Intersection " + this.dimX.ToString () + " " + this.dimY.ToString ();
 				break;
 			case 'e':
-				tmp = Instantiate (this.prefabPassageZiggurat, coor, Quaternion.identity) as GameObject;
+				tmp = Instantiate (this.prefabPassageZiggurat, coor, Quaternion.identity);
 				tmp.transform.name = "PassageZiggurat " + this.dimX.ToString () + " " + this.dimY.ToString ();
 				break;
 			case 'r':
-				tmp = Instantiate (this.prefabCentreZiggurat, coor, Quaternion.identity) as GameObject;
+				tmp = Instantiate (this.prefabCentreZiggurat, coor, Quaternion.identity);
 				tmp.transform.name = "CentreZiggurat " + this.dimX.ToString () + " " + this.dimY.ToString ();
 				break;
 			case 'z':
-				tmp = Instantiate (this.prefabUnvisibleWallZiggurat, coor, Quaternion.identity) as GameObject;
+				tmp = Instantiate (this.prefabUnvisibleWallZiggurat, coor, Quaternion.identity);
 				tmp.transform.name = "UnvisibleWallZiggurat " + this.dimX.ToString () + " " + this.dimY.ToString ();
 				break;
 			case 'o':
-				tmp = Instantiate (this.prefabUnvisibleWallSpawn, coor, Quaternion.identity) as GameObject;
+				tmp = Instantiate (this.prefabUnvisibleWallSpawn, coor, Quaternion.identity);
 				tmp.transform.name = "UnvisibleWallSpawn " + this.dimX.ToString () + " " + this.dimY.ToString ();
 				break;
 			case 'p':
-				tmp = Instantiate (this.prefabUnvisibleFloorSpawn, coor, Quaternion.identity) as GameObject;
+				tmp = Instantiate (this.prefabUnvisibleFloorSpawn, coor, Quaternion.identity);
 				tmp.transform.name = "UnvisibleFloorSpawn " + this.dimX.ToString () + " " + this.dimY.ToString ();
 				break;
 			case 'm':
-				tmp = Instantiate (this.prefabSpawnMonster, coor, Quaternion.identity) as GameObject;
+				tmp = Instantiate (this.prefabSpawnMonster, coor, Quaternion.identity);
 				tmp.transform.name = "SpawnMonster " + this.dimX.ToString () + " " + this.dimY.ToString ();
 				break;
 			}

@@ -18,7 +18,7 @@ public class MinionManager : MonoBehaviour {
 			this.listMinions.Add (m);
 		}
 		this.focusedMinion = this.listMinions [0];
-		this.cursorFocus = Instantiate (this.prefabCursorFocus, this.focusedMinion.transform.position, Quaternion.identity) as GameObject;
+		this.cursorFocus = Instantiate (this.prefabCursorFocus, this.focusedMinion.transform.position, Quaternion.identity);
 	}
 
 	void Update () {

@@ -41,7 +41,7 @@ public class PowerUp : MonoBehaviour {
         Vector3 posMinion = floors[Random.Range(0, floors.Length)].transform.position;
         posMinion.z = -1;
 
-        GameObject minion = Instantiate(prefabMinion, posMinion, Quaternion.identity) as GameObject;
+        GameObject minion = Instantiate(prefabMinion, posMinion, Quaternion.identity);
         GameObject.Find("MinionManager").GetComponent<MinionManager>().AddNewMinion(minion);
     }
 }
