@@ -44,8 +44,7 @@ public class MinionJaugeScript : MonoBehaviour
 			{
 				actualbarrehp.y = (actualhp * barremaxhp.y)/maxhp;
 				this.gameObject.transform.localScale = actualbarrehp;
-				Vector3 posactu = posbarre;
-				this.gameObject.transform.position = posactu;
+				this.gameObject.transform.position = posbarre;
 				
 				
 			}

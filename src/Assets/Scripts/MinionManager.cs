@@ -13,8 +13,7 @@ public class MinionManager : MonoBehaviour {
 	private int index;
 
 	void Start () {
-		GameObject[] tmp = GameObject.FindGameObjectsWithTag ("Minion");
-		foreach (GameObject m in tmp) {
+		foreach (GameObject m in GameObject.FindGameObjectsWithTag ("Minion")) {
 			this.listMinions.Add (m);
 		}
 		this.focusedMinion = this.listMinions [0];
