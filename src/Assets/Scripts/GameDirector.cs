@@ -14,13 +14,13 @@ public class GameDirector : MonoBehaviour {
 	private byte minionPoints;
 	private float time;
 	private System.DateTime dateBegin;
-	private System.DateTime lastIncMinionScoreForVictoryAgainstMonsterNo;
+	private System.DateTime dateLastScore;
 	private int nbMinions;
 
 	void Start () {
 		this.Minions = GameObject.FindGameObjectsWithTag ("Minion");
 		this.dateBegin = System.DateTime.Now;
-		this.lastIncMinionScoreForVictoryAgainstMonsterNo = System.DateTime.Now;
+		this.dateLastScore = System.DateTime.Now;
 		this.dateLastDrop = System.DateTime.Now;
 	}
 
@@ -35,8 +35,8 @@ public class GameDirector : MonoBehaviour {
 	}
 
 	void Update () {
-		if (System.DateTime.Now >= this.lastIncMinionScoreForVictoryAgainstMonsterNo.AddSeconds(1)) {
-			this.lastIncMinionScoreForVictoryAgainstMonsterNo = System.DateTime.Now;
+		if (System.DateTime.Now >= this.dateLastScore.AddSeconds(1)) {
+			this.dateLastScore = System.DateTime.Now;
 			this.minionPoints += this.ownedCPs;
 			scr.heal (this.ownedCPs);
 			scrDe.heal (1);
