@@ -16,7 +16,7 @@ public class Movements : MonoBehaviour {
     public enum e_pawn_type {MONSTER, MINION}
     public e_pawn_type pawnType;
     public float speed = 1f;
-    public float toleranceArrival = 0.01f; // Plus le nombre est petit, plus le perso sera proche du point d'advisable
+    public float toleranceArrival = 0.01f; // Plus le nombre est petit, plus le perso sera proche du point d'arrivée
     [HideInInspector] public Vector3 posDestination;        // Variable contenant la position de destination d'un slot
     [HideInInspector] public GameObject checkpoint;
     private List<GameObject> listGameObjects = new List<GameObject>();
