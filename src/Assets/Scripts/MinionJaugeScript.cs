@@ -48,7 +48,7 @@ public class MinionJaugeScript : MonoBehaviour
 				
 				
 			}
-	void upadte()
+	void Update()
 	{
 		refresh();
 	}
